@@ -1,0 +1,111 @@
+// The host's part: lays out each scene by name and plays one frame of 0.1 s per line of standard input.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Engine.Layout = Layout;
+        Engine.Load("menu");
+        string line;
+        for (int frame = 1; !Engine.Quit && (line = Console.ReadLine()) != null; frame++) {
+            foreach (var item in line.Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries)) {
+                var parts = item.Split('=', ';');
+                if (item.StartsWith("mouse=")) {
+                    Input.mousePosition = new Vector3(Number(parts[1]), Number(parts[2]), 0);
+                } else if (item.Contains('=')) {
+                    Input.axes[parts[0]] = Number(parts[1]);
+                } else if (item.Contains('(')) {
+                    parts = item.Split('.', '(', ')');
+                    GameObject.Find(parts[0])?.SendMessage(parts[1], parts[2] == "" ? null : parts[2]);
+                } else {
+                    Input.held.Add(item);
+                }
+            }
+            Engine.Frame(0.1f);
+            Console.WriteLine(Report(frame));
+        }
+    }
+
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+    static string Report(int frame)
+    {
+        string line = $"{frame} {Engine.Scene}";
+        var player = GameObject.Find("Player");
+        if (player != null) {
+            line += $" player {player.transform.position} {player.transform.localEulerAngles} hasKey {player.GetComponent<PlayerController>().hasKey} box {GameObject.Find("Box")?.transform.position}";
+        }
+        var texts = Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Text>()).Where(t => t != null);
+        bool playing = Engine.objects.Any(o => o.GetComponent<AudioSource>()?.isPlaying == true);
+        return line + string.Concat(texts.Select(t => $" \"{t.text}\"")) + $" cursor {Cursor.visible} music {playing}";
+    }
+
+    static GameObject Make(string name, float x = 0, float z = 0, string tag = "Untagged")
+    {
+        var o = new GameObject(name) { tag = tag };
+        o.transform.position = new Vector3(x, 0, z);
+        return o;
+    }
+
+    static void Screen<T>() where T : MonoBehaviour, new()
+    {
+        Make("Camera", tag: "MainCamera").AddComponent<Camera>();
+        Make(typeof(T) == typeof(MainMenuEvents) ? "Menu" : "GameOver").AddComponent<T>();
+        Make("Mouse").AddComponent<MouseVisible>();
+        var cursor = Make("Cursor");
+        cursor.AddComponent<SpriteRenderer>();
+        cursor.AddComponent<CursorController>();
+    }
+
+    static void Player(bool health, bool needKey)
+    {
+        var player = Make("Player", tag: "MainCamera");
+        player.AddComponent<CharacterController>();
+        player.AddComponent<AudioSource>();
+        var controller = player.AddComponent<PlayerController>();
+        controller.Camera = player.AddComponent<Camera>();
+        if (health) { controller.mentalHealthText = Make("Health").AddComponent<Text>(); }
+        controller.memoriesText = Make("Memories").AddComponent<Text>();
+        var interaction = player.AddComponent<PlayerInteraction>();
+        interaction.cube = Make("Prompt");
+        interaction.T = interaction.cube.AddComponent<Text>();
+        player.AddComponent<CameraRayTracing>();
+        player.AddComponent<HospitalPickup>();
+        Make("GroundCheck").transform.SetParent(player.transform);
+        var door = Make("Door", -3);
+        door.AddComponent<Collider>().isTrigger = true;
+        var manager = door.AddComponent<DoorManager>();
+        manager.needKey = needKey;
+        manager.position = Make("DoorTarget", -20).transform;
+    }
+
+    public static void Layout(string scene)
+    {
+        if (scene == "menu") {
+            Screen<MainMenuEvents>();
+            var music = Make("Music");
+            music.AddComponent<AudioSource>();
+            music.AddComponent<MusicPlay>();
+        } else if (scene == "gameover") {
+            Screen<GameOverEvents>();
+        } else if (scene == "Map_Hosp1") {
+            Player(true, true);
+            foreach (var (name, x, z, tag) in new[] { ("Key", 0, 3, "Key"), ("Memory", 3, 0, "Collectable"), ("Box", 0, -3, "Movable"), ("Pills", 0, 8, "Pills") }) {
+                Make(name, x, z, tag).AddComponent<Collider>();
+            }
+        } else if (scene == "house") {
+            Player(false, false);
+            var music = Make("Music");
+            music.AddComponent<AudioSource>();
+            music.AddComponent<HospitalMusic>();
+        } else {
+            Console.WriteLine($"Unknown scene: {scene}");
+            Engine.Quit = true;
+        }
+    }
+}
