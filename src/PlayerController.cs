@@ -143,9 +143,8 @@ public class PlayerController : MonoBehaviour {
         moveDirection.y -= gravity * Time.deltaTime;
         _controller.Move(moveDirection * Time.deltaTime);
 
-		// GetButton is true on every frame E is held, so each branch below can run on several
-		// frames of one press.
-		if (Input.GetButton("E")) {
+		// GetButtonDown is true only in the frame E goes down, so each press acts once.
+		if (Input.GetButtonDown("E")) {
 			Ray r = Camera.ScreenPointToRay(new Vector3(Camera.pixelWidth / 2, Camera.pixelHeight / 2, 0));
 			RaycastHit hit;
 
