@@ -1,4 +1,4 @@
-// The host's part: lays out each scene by name and plays one frame of 0.1 s per line of standard input.
+// The host: lays out the scenes and plays a frame of 0.1 s per line of standard input.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -13,7 +13,7 @@ public static class Program
         Engine.Load("menu");
         string line;
         for (int frame = 1; !Engine.Quit && (line = Console.ReadLine()) != null; frame++) {
-            foreach (var item in line.Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries)) {
+            foreach (var item in line.Split(',', StringSplitOptions.TrimEntries)) {
                 var parts = item.Split('=', ';');
                 if (item.StartsWith("mouse=")) {
                     Input.mousePosition = new Vector3(Number(parts[1]), Number(parts[2]), 0);
@@ -40,8 +40,8 @@ public static class Program
         if (player != null) {
             line += $" player {player.transform.position} {player.transform.localEulerAngles} hasKey {player.GetComponent<PlayerController>().hasKey} box {GameObject.Find("Box")?.transform.position}";
         }
-        var texts = Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Text>()).Where(t => t != null);
-        bool playing = Engine.objects.Any(o => o.GetComponent<AudioSource>()?.isPlaying == true);
+        var texts = Engine.All<Text>().Where(t => t.gameObject.activeSelf);
+        bool playing = Engine.All<AudioSource>().Any(a => a.isPlaying);
         return line + string.Concat(texts.Select(t => $" \"{t.text}\"")) + $" cursor {Cursor.visible} music {playing}";
     }
 
@@ -52,24 +52,14 @@ public static class Program
         return o;
     }
 
-    static void Screen<T>() where T : MonoBehaviour, new()
-    {
-        Make("Camera", tag: "MainCamera").AddComponent<Camera>();
-        Make(typeof(T) == typeof(MainMenuEvents) ? "Menu" : "GameOver").AddComponent<T>();
-        Make("Mouse").AddComponent<MouseVisible>();
-        var cursor = Make("Cursor");
-        cursor.AddComponent<SpriteRenderer>();
-        cursor.AddComponent<CursorController>();
-    }
-
-    static void Player(bool health, bool needKey)
+    static void Player(bool hospital)
     {
         var player = Make("Player", tag: "MainCamera");
         player.AddComponent<CharacterController>();
         player.AddComponent<AudioSource>();
         var controller = player.AddComponent<PlayerController>();
         controller.Camera = player.AddComponent<Camera>();
-        if (health) { controller.mentalHealthText = Make("Health").AddComponent<Text>(); }
+        if (hospital) { controller.mentalHealthText = Make("Health").AddComponent<Text>(); }
         controller.memoriesText = Make("Memories").AddComponent<Text>();
         var interaction = player.AddComponent<PlayerInteraction>();
         interaction.cube = Make("Prompt");
@@ -80,29 +70,30 @@ public static class Program
         var door = Make("Door", -3);
         door.AddComponent<Collider>().isTrigger = true;
         var manager = door.AddComponent<DoorManager>();
-        manager.needKey = needKey;
+        manager.needKey = hospital;
         manager.position = Make("DoorTarget", -20).transform;
     }
 
     public static void Layout(string scene)
     {
+        if (scene == "menu" || scene == "gameover") {
+            Make("Camera", tag: "MainCamera").AddComponent<Camera>();
+            Make("Mouse").AddComponent<MouseVisible>();
+            Make("Cursor").AddComponent<SpriteRenderer>().gameObject.AddComponent<CursorController>();
+        }
         if (scene == "menu") {
-            Screen<MainMenuEvents>();
-            var music = Make("Music");
-            music.AddComponent<AudioSource>();
-            music.AddComponent<MusicPlay>();
+            Make("Menu").AddComponent<MainMenuEvents>();
+            Make("Music").AddComponent<AudioSource>().gameObject.AddComponent<MusicPlay>();
         } else if (scene == "gameover") {
-            Screen<GameOverEvents>();
+            Make("GameOver").AddComponent<GameOverEvents>();
+        } else if (scene == "house") {
+            Player(false);
+            Make("Music").AddComponent<AudioSource>().gameObject.AddComponent<HospitalMusic>();
         } else if (scene == "Map_Hosp1") {
-            Player(true, true);
+            Player(true);
             foreach (var (name, x, z, tag) in new[] { ("Key", 0, 3, "Key"), ("Memory", 3, 0, "Collectable"), ("Box", 0, -3, "Movable"), ("Pills", 0, 8, "Pills") }) {
                 Make(name, x, z, tag).AddComponent<Collider>();
             }
-        } else if (scene == "house") {
-            Player(false, false);
-            var music = Make("Music");
-            music.AddComponent<AudioSource>();
-            music.AddComponent<HospitalMusic>();
         } else {
             Console.WriteLine($"Unknown scene: {scene}");
             Engine.Quit = true;
