@@ -1,4 +1,4 @@
-// The host: lays out the scenes and plays a frame of 0.1 s per line of standard input.
+// The host: lays out the scenes and plays frames from standard input.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -40,9 +40,8 @@ public static class Program
         if (player != null) {
             line += $" player {player.transform.position} {player.transform.localEulerAngles} hasKey {player.GetComponent<PlayerController>().hasKey} box {GameObject.Find("Box")?.transform.position}";
         }
-        var texts = Engine.All<Text>().Where(t => t.gameObject.activeSelf);
-        bool playing = Engine.All<AudioSource>().Any(a => a.isPlaying);
-        return line + string.Concat(texts.Select(t => $" \"{t.text}\"")) + $" cursor {Cursor.visible} music {playing}";
+        var texts = Engine.All<Text>().Where(t => t.gameObject.activeSelf).Select(t => $" \"{t.text}\"");
+        return line + string.Concat(texts) + $" cursor {Cursor.visible} music {Engine.All<AudioSource>().Any(a => a.isPlaying)}";
     }
 
     static GameObject Make(string name, float x = 0, float z = 0, string tag = "Untagged")

@@ -19,7 +19,7 @@ public class GameTests
         Engine.Frame(0.1f);
     }
 
-    // Axes ("Vertical=1") and held keys or buttons ("E"), split by commas, for each frame.
+    // Axes ("Vertical=1") and held keys ("E") for each frame.
     static void Frames(int count, string input = "", float deltaTime = 0.1f)
     {
         for (int i = 0; i < count; i++) {

@@ -211,7 +211,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // Nearest active box that the ray enters ahead of its origin; a box holding the origin is skipped.
+        // The nearest active box ahead of the origin.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default;
@@ -266,7 +266,7 @@ namespace UnityEngine
 
         public static Camera main => Engine.All<Camera>().Find(c => c.gameObject.activeSelf && c.tag == "MainCamera");
 
-        // Orthographic: pixels about the screen centre go along right and up, z along forward.
+        // Orthographic, about the screen centre.
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             float unit = 2 * orthographicSize / pixelHeight;
@@ -300,7 +300,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // Takes effect at the end of the frame.
         public static void LoadScene(string sceneName) => Engine.pending = sceneName;
     }
 }
