@@ -135,7 +135,7 @@ public class PlayerController : MonoBehaviour {
 		// Gravity then accumulates into y until landing.
 		if (_controller.isGrounded) {
 			moveDirection = new Vector3( Input.GetAxis("Horizontal"),0,Input.GetAxis("Vertical") );
-			moveDirection = transform.TransformDirection(moveDirection);
+			moveDirection = Quaternion.Euler(0, transform.localEulerAngles.y, 0) * moveDirection;
 			moveDirection *= speed;            
             if (Input.GetButton("Jump"))
                 moveDirection.y = jumpSpeed;

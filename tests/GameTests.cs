@@ -123,6 +123,8 @@ public class GameTests
         Assert.True(Position("Player").y > 0);
         Frames(10);
         Assert.Equal(0, Position("Player").y);
+        Frames(1, "Mouse Y=10,Vertical=1");
+        Assert.Equal(0, Position("Player").y);
     }
 
     [Fact]

@@ -115,10 +115,18 @@ namespace UnityEngine
         public void SetParent(Transform parent) => parent.children.Add(this);
         public Transform GetChild(int index) => children[index];
 
-        public Vector3 TransformDirection(Vector3 d)
+        public Vector3 TransformDirection(Vector3 d) => Quaternion.Euler(localEulerAngles.x, localEulerAngles.y, 0) * d;
+    }
+
+    public struct Quaternion
+    {
+        float x, y;
+        public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y };
+
+        public static Vector3 operator *(Quaternion rotation, Vector3 d)
         {
             // Pitch about x (positive looks down), then yaw about y (90 faces +x).
-            double pitch = localEulerAngles.x * Math.PI / 180, yaw = localEulerAngles.y * Math.PI / 180;
+            double pitch = rotation.x * Math.PI / 180, yaw = rotation.y * Math.PI / 180;
             double y = d.y * Math.Cos(pitch) - d.z * Math.Sin(pitch), z = d.y * Math.Sin(pitch) + d.z * Math.Cos(pitch);
             return new Vector3((float)(d.x * Math.Cos(yaw) + z * Math.Sin(yaw)), (float)y, (float)(z * Math.Cos(yaw) - d.x * Math.Sin(yaw)));
         }
