@@ -12,6 +12,8 @@ public class PlayerInteraction : MonoBehaviour
     private Transform position2;
 
     private PlayerController pc;
+    // E's key-up, kept for the next physics step.
+    private bool releasedE, releasedInStep;
 
     // Start is called before the first frame update
     void Start()
@@ -23,7 +25,13 @@ public class PlayerInteraction : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
+        if (Input.GetKeyUp(KeyCode.E)) { releasedE = true; }
+    }
+
+    void FixedUpdate()
+    {
+        releasedInStep = releasedE;
+        releasedE = false;
     }
 
     void OnTriggerEnter(Collider other) {
@@ -47,7 +55,7 @@ public class PlayerInteraction : MonoBehaviour
     }
 
     void OnTriggerStay(Collider other) {
-        if (Input.GetKeyUp(KeyCode.E)) { 
+        if (releasedInStep) { 
             Debug.Log("e is pressed in trigger box");
             //prevent collisions with wall to call "Teleport"
             if(other.GetComponent<DoorManager>() == null) {

@@ -32,6 +32,7 @@ namespace UnityEngine
             }
             foreach (var b in behaviours.Where(b => b.started && b.gameObject.activeSelf)) {
                 Call(b, "Update", null);
+                Call(b, "FixedUpdate", null);
             }
             var colliders = All<Collider>();
             foreach (var c in colliders.OfType<CharacterController>()) {
