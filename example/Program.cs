@@ -13,21 +13,27 @@ public static class Program
         Engine.Load("menu");
         string line;
         for (int frame = 1; !Engine.Quit && (line = Console.ReadLine()) != null; frame++) {
-            foreach (var item in line.Split(',', StringSplitOptions.TrimEntries)) {
-                var parts = item.Split('=', ';');
-                if (item.StartsWith("mouse=")) {
-                    Input.mousePosition = new Vector3(Number(parts[1]), Number(parts[2]), 0);
-                } else if (item.Contains('=')) {
-                    Input.axes[parts[0]] = Number(parts[1]);
-                } else if (item.Contains('(')) {
-                    parts = item.Split('.', '(', ')');
-                    GameObject.Find(parts[0])?.SendMessage(parts[1], parts[2] == "" ? null : parts[2]);
-                } else {
-                    Input.held.Add(item);
-                }
-            }
+            Apply(line);
             Engine.Frame(0.1f);
             Console.WriteLine(Report(frame));
+        }
+    }
+
+    // Sets the input of the next frame from one line.
+    public static void Apply(string line)
+    {
+        foreach (var item in line.Split(',', StringSplitOptions.TrimEntries)) {
+            var parts = item.Split('=', ';');
+            if (item.StartsWith("mouse=")) {
+                Input.mousePosition = new Vector3(Number(parts[1]), Number(parts[2]), 0);
+            } else if (item.Contains('=')) {
+                Input.axes[parts[0]] = Number(parts[1]);
+            } else if (item.Contains('(')) {
+                parts = item.Split('.', '(', ')');
+                GameObject.Find(parts[0])?.SendMessage(parts[1], parts[2] == "" ? null : parts[2]);
+            } else {
+                Input.held.Add(item);
+            }
         }
     }
 

@@ -19,14 +19,11 @@ public class GameTests
         Engine.Frame(0.1f);
     }
 
-    // Axes ("Vertical=1") and held keys ("E") for each frame.
+    // The same input, a line as the example reads it, for each frame.
     static void Frames(int count, string input = "", float deltaTime = 0.1f)
     {
         for (int i = 0; i < count; i++) {
-            foreach (var item in input.Split(',', StringSplitOptions.RemoveEmptyEntries)) {
-                var pair = item.Split('=');
-                if (pair.Length == 2) { Input.axes[pair[0]] = float.Parse(pair[1]); } else { Input.held.Add(item); }
-            }
+            Program.Apply(input);
             Engine.Frame(deltaTime);
         }
     }
