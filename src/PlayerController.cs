@@ -91,7 +91,7 @@ public class PlayerController : MonoBehaviour {
                 mentalHealthText.text = "Mental Health: " + mentalHealth + " / 100";
 
                 // if mental health is 0, load Map_Hosp1 again
-                if (mentalHealth <= 0) {
+                if (mentalHealth <= MENTAL_HEALTH_MIN) {
                     // LoadScene does not stop this frame, so the timer reset and the rest of
                     // Update still run.
                     SceneManager.LoadScene("Map_Hosp1");
